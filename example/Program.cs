@@ -60,6 +60,31 @@ public static class Host
 		manager.player1Color = new Color(1, 0.6f, 0);
 		manager.player2Color = new Color(0.2f, 0.4f, 1);
 		manager.font = Art<Font>("game font");
+
+		var light = new GameObject("Caustics");
+		light.transform.position = new Vector3(0, 10, 0);
+		var flipper = light.AddComponent<CookieFlipper>();
+		flipper.caustics = Blanks("caustic", 4);
+		flipper.speed = 0.1f;
+		flipper.windSpeed = 0.01f;
+		var caustics = light.AddComponent<Light>();
+		caustics.cookieSize = 2;
+		caustics.cookie = flipper.caustics[0];
+
+		var water = new GameObject("Water");
+		var waves = water.AddComponent<WaterAnimator>();
+		waves.norms = Blanks("water", 4);
+		waves.speed = 0.1f;
+		waves.windSpeed = 0.05f;
+		var surface = new Material();
+		surface.SetTexture("_BumpMap", waves.norms[0]);
+		water.AddComponent<Renderer>().materials = new[] { surface };
+
+		var plant = new GameObject("Plant");
+		plant.transform.position = new Vector3(3, 0.5f, 1);
+		plant.AddComponent<RandomSway>();
+		plant.AddComponent<Animator>();
+		plant.AddComponent<AnimationSpeed>().Speed = 0.5f;
 	}
 
 	public static void Start(bool webPlayer)

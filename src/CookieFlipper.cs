@@ -19,8 +19,7 @@ public class CookieFlipper : MonoBehaviour
 	{
 		transform.position += new Vector3(0,0, windSpeed);
 
-		// Compares the y position while the shift is along z.
-		if (transform.position.y >= light.cookieSize)
+		if (transform.position.z >= light.cookieSize)
 		{
 			transform.position -= new Vector3(0, 0, light.cookieSize);
 		}
