@@ -4,6 +4,15 @@ using static Session;
 
 public class MenuTests
 {
+	// Ticks the box and clears it again: what each click printed, and the box's state after it.
+	static void Toggle(string box, string on, string off)
+	{
+		Assert.Contains(on, Start($"click {box} ☐"));
+		Assert.Contains($"[{box} ☑]", Engine.gui);
+		Assert.Contains(off, Run($"click {box} ☑"));
+		Assert.Contains($"[{box} ☐]", Engine.gui);
+	}
+
 	[Fact]
 	public void M1_OpensOnTheMenuWithItsMusic()
 	{
@@ -36,19 +45,13 @@ public class MenuTests
 	[Fact]
 	public void M4_FullscreenTogglesAtTheDesktopResolution()
 	{
-		Assert.Contains("screen: 1920x1080 full screen", Start("click Fullscreen ☐"));
-		Assert.Contains("[Fullscreen ☑]", Engine.gui);
-		Assert.Contains("screen: 1920x1080 windowed", Run("click Fullscreen ☑"));
-		Assert.Contains("[Fullscreen ☐]", Engine.gui);
+		Toggle("Fullscreen", "screen: 1920x1080 full screen", "screen: 1920x1080 windowed");
 	}
 
 	[Fact]
 	public void M5_MuteStopsAndRestartsTheMusicAndSilencesTheGulp()
 	{
-		Assert.Contains("audio: stop Caribbean Nights", Start("click Mute ☐"));
-		Assert.Contains("[Mute ☑]", Engine.gui);
-		Assert.Contains("audio: play Caribbean Nights", Run("click Mute ☑"));
-		Assert.Contains("[Mute ☐]", Engine.gui);
+		Toggle("Mute", "audio: stop Caribbean Nights", "audio: play Caribbean Nights");
 		Start("click Mute ☐", "click Singleplayer", "wait 1");
 		Assert.Equal("", Feed(0.1f));
 		Assert.Empty(Bots);
