@@ -84,7 +84,6 @@ namespace UnityEngine
 
 		public Transform parent
 		{
-			get => up;
 			set { up?.children.Remove(this); up = value; value?.children.Add(this); }
 		}
 
