@@ -29,7 +29,7 @@ public class GameTests
 		Assert.Same(fish, Assert.Single(Manager.fishTank));
 		Run("wait 55");
 		Assert.Same(fish, Assert.Single(Bots));
-		Assert.InRange(Math.Abs(fish.transform.position.x), 7.2f, 8);
+		Assert.InRange(Math.Abs(fish.transform.position.x), 6.8f, 8); // respawned at most 22 frames ago
 	}
 
 	[Fact]
