@@ -9,7 +9,7 @@ using static Session;
 public class GameTests
 {
 	[Fact]
-	public void G1_BotFishSpawnAtTheEdgesSwimAcrossAndArePooledForReuse()
+	public void BotFishSpawnAtTheEdgesSwimAcrossAndArePooledForReuse()
 	{
 		Start("click Singleplayer", "wait 44");
 		Assert.Empty(Bots);
@@ -33,7 +33,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G2_HeldKeysPushTurnAndAnimateThePlayerInsideTheBand()
+	public void HeldKeysPushTurnAndAnimateThePlayerInsideTheBand()
 	{
 		Start("click Singleplayer");
 		Quiet();
@@ -64,7 +64,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G3_AFishNoBiggerIsAMealThatGrowsThePlayerAndScores()
+	public void AFishNoBiggerIsAMealThatGrowsThePlayerAndScores()
 	{
 		Start("click Singleplayer", "wait 1");
 		Assert.Equal("audio: play once gulp\n", Feed(0.2f));
@@ -77,7 +77,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G4_ABiggerFishEatsThePlayerAndOnlyTheFirstDeathCounts()
+	public void ABiggerFishEatsThePlayerAndOnlyTheFirstDeathCounts()
 	{
 		Start("click Singleplayer", "wait 1");
 		Feed(0.5f);
@@ -104,7 +104,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G5_GrowingPast2Point8WinsTheRound()
+	public void GrowingPast2Point8WinsTheRound()
 	{
 		Start("click Singleplayer", "wait 1");
 		Fish().size = 2.79f;
@@ -116,7 +116,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G6_SpaceRestartsOnlyAfterTheRoundEndsAndEscapeLeaves()
+	public void SpaceRestartsOnlyAfterTheRoundEndsAndEscapeLeaves()
 	{
 		Start("click Singleplayer", "wait 1");
 		var first = Player();
@@ -134,7 +134,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G7_TheRoundsScoreGoesToTheHiscorePageOnlyInTheWebPlayer()
+	public void TheRoundsScoreGoesToTheHiscorePageOnlyInTheWebPlayer()
 	{
 		Start("click Singleplayer", "wait 1");
 		Assert.DoesNotContain("page script", Feed(0.5f));
@@ -146,7 +146,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G8_EachPlayersBubblesPlayAtARateThatChanges()
+	public void EachPlayersBubblesPlayAtARateThatChanges()
 	{
 		Start("click Local Multiplayer");
 		Quiet();

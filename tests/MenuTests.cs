@@ -14,14 +14,14 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M1_OpensOnTheMenuWithItsMusic()
+	public void OpensOnTheMenuWithItsMusic()
 	{
 		Assert.Contains("audio: play Caribbean Nights", Start());
 		Assert.Equal(new[] { "Fisk", "[Singleplayer]", "[Local Multiplayer]", "[Fullscreen ☐]", "[Mute ☐]", "[Credits]" }, Engine.gui);
 	}
 
 	[Fact]
-	public void M2_SingleplayerIsOneFishOnWasdAndArrows()
+	public void SingleplayerIsOneFishOnWasdAndArrows()
 	{
 		Start("click Singleplayer", "wait 1");
 		Assert.Null(Player("2"));
@@ -29,7 +29,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_LocalMultiplayerIsTwoFishWithTheirOwnKeysAndColoursAndSmallerBotFish()
+	public void LocalMultiplayerIsTwoFishWithTheirOwnKeysAndColoursAndSmallerBotFish()
 	{
 		Start("click Local Multiplayer", "wait 1");
 		Assert.Equal(Manager.player1Color, Colour(Player("1")));
@@ -43,13 +43,13 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_FullscreenTogglesAtTheDesktopResolution()
+	public void FullscreenTogglesAtTheDesktopResolution()
 	{
 		Toggle("Fullscreen", "screen: 1920x1080 full screen", "screen: 1920x1080 windowed");
 	}
 
 	[Fact]
-	public void M5_MuteStopsAndRestartsTheMusicAndSilencesTheGulp()
+	public void MuteStopsAndRestartsTheMusicAndSilencesTheGulp()
 	{
 		Toggle("Mute", "audio: stop Caribbean Nights", "audio: play Caribbean Nights");
 		Start("click Mute ☐", "click Singleplayer", "wait 1");
@@ -58,7 +58,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_CreditsOpenTheMusicAddressAndTheConceptArt()
+	public void CreditsOpenTheMusicAddressAndTheConceptArt()
 	{
 		Start("click Credits");
 		Assert.Equal(4, Engine.gui.Count);
@@ -72,7 +72,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_TheMusicLivesOnAcrossSceneLoads()
+	public void TheMusicLivesOnAcrossSceneLoads()
 	{
 		Start("click Mute ☐", "click Local Multiplayer");
 		var music = MusicSingleton.GetInstance();

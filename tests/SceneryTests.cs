@@ -6,7 +6,7 @@ using static Session;
 public class SceneryTests
 {
 	[Fact]
-	public void S1_CausticsStepThroughTheCookiesAndDriftWrappingBack()
+	public void CausticsStepThroughTheCookiesAndDriftWrappingBack()
 	{
 		Start("click Singleplayer");
 		var light = GameObject.Find("Caustics").GetComponent<Light>();
@@ -22,7 +22,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void S2_WaterStepsItsNormalMapsAndScrolls()
+	public void WaterStepsItsNormalMapsAndScrolls()
 	{
 		Start("click Singleplayer");
 		var water = GameObject.Find("Water");
@@ -34,7 +34,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void S3_ThePlantSwaysAboutItsStartAndGoesWhereItIsSent()
+	public void ThePlantSwaysAboutItsStartAndGoesWhereItIsSent()
 	{
 		Start("click Singleplayer");
 		var plant = GameObject.Find("Plant");
@@ -53,7 +53,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void S4_AnimationSpeedSetsTheAnimatorAndGoes()
+	public void AnimationSpeedSetsTheAnimatorAndGoes()
 	{
 		Start("click Singleplayer");
 		var plant = GameObject.Find("Plant");

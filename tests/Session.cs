@@ -55,8 +55,8 @@ public static class Session
 		return Run("wait 1");
 	}
 
-	// G7 in a process of its own, since the page's loader goes in once a process: in the web player, a meal,
-	// two deaths in one round and one in the next.
+	// The hiscore test, in a process of its own, since the page's loader goes in once a process: in the web
+	// player, a meal, two deaths in one round and one in the next.
 	static void Main()
 	{
 		Host.Start(true);
