@@ -23,12 +23,12 @@ public class Gamemanager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		StartCoroutine(SpawnFishRandom());
-		GameObject gm;
+		GameObject music;
 	
-		gm = GameObject.Find("Game Music");
-		if(gm)
+		music = GameObject.Find("Game Music");
+		if(music)
 		{
-			localMultiplayer = gm.GetComponent<MusicSingleton>().localMultiplayer;
+			localMultiplayer = music.GetComponent<MusicSingleton>().localMultiplayer;
 		}
 		RestartGame();
 	}
