@@ -66,7 +66,7 @@ public class FishController : MonoBehaviour {
 			}
 			anim.speed = 3;
 		}
-		if((right))
+		if(right)
 		{
 			velocity.x += force;
 			if(!left)
